@@ -1109,9 +1109,8 @@ namespace IdAdmin
 
             pSW = new StreamWriter(strFilePath, false);
 
-            // "hh" is the 12-hour clock with no AM/PM marker, so a time such as 1:30 and 13:30
-            // both print as 01:30.
-            pSW.WriteLine("** ID管理 全データ **    " + DateTime.Now.ToString("yyyy/MM/dd hh:mm") + "\n");
+            // 出力日時は 24 時間表記
+            pSW.WriteLine("** ID管理 全データ **    " + DateTime.Now.ToString("yyyy/MM/dd HH:mm") + "\n");
             pSW.WriteLine("-------------------------------------------------------------------");
 
             for (i = 0; i < pAdmin.IdDataCount; i++)
@@ -1214,13 +1213,14 @@ namespace IdAdmin
 
             FormPass pPassForm = null;
             pPassForm = new FormPass();
+            string strOldPass = pAdmin.bootPass;
 
             pPassForm.InstanceFormPass(pAdmin);
             pPassForm.LoadMode = CAdmin.EnumMode.ModeSet;
             pPassForm.ShowDialog();
 
-            // If PermitFlag is true and the user answers No, nothing is saved; otherwise
-            // WriteAdminParam runs, also when PermitFlag is false.
+            // If PermitFlag is true and the user answers No, the previous password is put back and
+            // nothing is saved; otherwise WriteAdminParam runs, also when PermitFlag is false.
             if (pPassForm.PermitFlag == bOn)
             {
                 System.Windows.Forms.DialogResult result = DialogResult.None;
@@ -1234,6 +1234,7 @@ namespace IdAdmin
 
                 if (result == DialogResult.No)
                 {
+                    pAdmin.bootPass = strOldPass;
                     picBootPass.Image = picPassOff.Image;
                     picBootPass.BackColor = System.Drawing.SystemColors.Control;
                     return;
@@ -1272,8 +1273,7 @@ namespace IdAdmin
             vis = FileVersionInfo.GetVersionInfo(strPath);
             strVer = vis.FileVersion;
 
-            // FileVersion can also be null, which this check does not catch.
-            if (strVer == "")
+            if (string.IsNullOrEmpty(strVer))
             {
                 strVersion = strDefault;
                 return strVersion;
@@ -1343,8 +1343,12 @@ namespace IdAdmin
             pAdmin.WriteAdminParam();
 
             // Application.Exit ends the whole message loop, so closing this form shuts down the
-            // application together with any other open forms.
-            Application.Exit();
+            // application together with any other open forms. The closing that Application.Exit
+            // raises on this form again does not call it a second time.
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+            {
+                Application.Exit();
+            }
         }
     }
 }

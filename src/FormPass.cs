@@ -107,5 +107,13 @@ namespace IdAdmin
             PermitFlag = false;
             this.ActiveControl = txtPassword;
         }
+
+        //プライマリスクリーンの作業領域の幅と高さ
+        private void GetWindowWorkArea(ref int intWidth, ref int intHeight)
+        {
+            Rectangle workArea = Screen.PrimaryScreen.WorkingArea;
+            intWidth = workArea.Width;
+            intHeight = workArea.Height;
+        }
     }
 }
