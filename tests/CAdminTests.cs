@@ -32,9 +32,8 @@ namespace IdAdmin.Tests
             Assert.DoesNotContain("Title000", rawText);
             Assert.False(File.Exists(TmpFile));
 
-            using (CAdmin pAdmin = new CAdmin())
+            using (CAdmin pAdmin = ReadBack())
             {
-                pAdmin.ReadIdAdmins();
                 Assert.Equal(2, pAdmin.IdDataCount);
                 Assert.Equal("銀行のサイト", pAdmin.stIdData[0].strTitle);
                 Assert.Equal("user01", pAdmin.stIdData[0].strIdName);
@@ -73,9 +72,8 @@ namespace IdAdmin.Tests
         [Fact]
         public void FirstStartHasDefaultSettings()
         {
-            using (CAdmin pAdmin = new CAdmin())
+            using (CAdmin pAdmin = ReadBack())
             {
-                pAdmin.ReadIdAdmins();
                 Assert.Equal(0, pAdmin.IdDataCount);
                 Assert.Equal(10, pAdmin.intPassChar);
                 Assert.Equal("0000", pAdmin.bootPass);
@@ -94,9 +92,8 @@ namespace IdAdmin.Tests
             File.WriteAllText(IniFile, "[IdAdmin]\nFileSys=0\n", Encoding.Default);
             File.WriteAllText(CfgFile, "[IdAdmin]\nRegCount=1\nTitle000=Old\nId000=me\nReg000=2001/01/01\nComment000=a$b\nPass000=\"" + strCoded + "\"\n", Encoding.Default);
 
-            using (CAdmin pAdmin = new CAdmin())
+            using (CAdmin pAdmin = ReadBack())
             {
-                pAdmin.ReadIdAdmins();
                 Assert.Equal("abc123XYZ", pAdmin.stIdData[0].strPassWord);
                 Assert.Equal("a\nb", pAdmin.stIdData[0].strComment);
                 pAdmin.WriteIdAdmins();
@@ -104,9 +101,8 @@ namespace IdAdmin.Tests
 
             Assert.Equal(1, CommonFunc.intGetINI("IdAdmin", "FileSys", IniFile));
             Assert.DoesNotContain("Old", File.ReadAllText(CfgFile));
-            using (CAdmin pAdmin = new CAdmin())
+            using (CAdmin pAdmin = ReadBack())
             {
-                pAdmin.ReadIdAdmins();
                 Assert.Equal("abc123XYZ", pAdmin.stIdData[0].strPassWord);
             }
         }

@@ -27,13 +27,6 @@ namespace IdAdmin.Tests
             }
         }
 
-        private static CAdmin ReadBack()
-        {
-            CAdmin pAdmin = new CAdmin();
-            pAdmin.ReadIdAdmins();
-            return pAdmin;
-        }
-
         private static FormMain ShowMain()
         {
             FormMain form = new FormMain();

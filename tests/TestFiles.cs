@@ -23,6 +23,14 @@ namespace IdAdmin.Tests
             File.Delete(TmpFile);
         }
 
+        // 次の起動と同じく、新しい CAdmin でファイルを読み直す
+        protected static CAdmin ReadBack()
+        {
+            CAdmin pAdmin = new CAdmin();
+            pAdmin.ReadIdAdmins();
+            return pAdmin;
+        }
+
         protected static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
