@@ -647,6 +647,7 @@ namespace IdAdmin
 
         private void ClearInputControls()
         {
+            DefinedComboIdData();
             cbTitle.Text = "";
             txtId.Text = "";
             txtPass.Text = "";
@@ -1314,8 +1315,11 @@ namespace IdAdmin
 
             // lstSearch is designed at x 550 and moved here under the title combo box, so it drops
             // down over the ID area while it is shown.
+            // lstSearch and txtPass are brought to the front, so both are drawn over the copy pictures.
             System.Drawing.Point pt = new System.Drawing.Point(27, 114);
             lstSearch.Location = pt;
+            lstSearch.BringToFront();
+            txtPass.BringToFront();
             lstSearch.Visible = false;
 
             picBootPass.Image = picPassOff.Image;

@@ -171,6 +171,7 @@ namespace IdAdmin.Tests
                 Find<Button>(form, "btnInit").PerformClick();
 
                 Assert.Equal("", cbTitle.Text);
+                Assert.Equal(-1, cbTitle.SelectedIndex);
                 Assert.Equal("", Find<TextBox>(form, "txtId").Text);
                 Assert.Equal("", Find<TextBox>(form, "txtPass").Text);
                 Assert.Equal("", Find<RichTextBox>(form, "txtComment").Text);
