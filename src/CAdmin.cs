@@ -192,75 +192,89 @@ namespace IdAdmin
             }
 
             string tmpFile = CryptIdAdminFile();
-            StreamWriter sw = new StreamWriter(tmpFile, false, Encoding.Default);
-            sw.Write(plainText);
-            sw.Close();
-
-            string section = "IdAdmin";
-            IdDataCount = CommonFunc.lngGetINI(section, "RegCount", tmpFile);
-            for (int i = 0; i < IdDataCount; i++)
+            try
             {
-                CIdData data = new CIdData();
-                data.intRegIndex = i;
-                data.strTitle = CommonFunc.strGetINI(section, "Title" + i.ToString("000"), tmpFile);
-                data.strIdName = CommonFunc.strGetINI(section, "Id" + i.ToString("000"), tmpFile);
-                data.strRegDate = CommonFunc.strGetINI(section, "Reg" + i.ToString("000"), tmpFile);
-                data.strComment = CommonFunc.strGetINI(section, "Comment" + i.ToString("000"), tmpFile);
-                data.strComment = ReturnDollerToCr(data.strComment);
+                StreamWriter sw = new StreamWriter(tmpFile, false, Encoding.Default);
+                sw.Write(plainText);
+                sw.Close();
 
-                switch (shCrypt)
+                string section = "IdAdmin";
+                IdDataCount = CommonFunc.lngGetINI(section, "RegCount", tmpFile);
+                for (int i = 0; i < IdDataCount; i++)
                 {
-                    case 0:
-                        string codedPass = CommonFunc.strGetINI(section, "Pass" + i.ToString("000"), tmpFile);
-                        if (codedPass != "")
-                        {
-                            codedPass = codedPass.Substring(1, codedPass.Length - 2);
-                            data.strCodedPass = codedPass.Substring(0, codedPass.Length - 3);
-                            string divText = codedPass.Substring(codedPass.Length - 3, 2);
-                            string keyText = codedPass.Substring(codedPass.Length - 1, 1);
-                            int div;
-                            int key;
-                            if (int.TryParse(divText, out div) && int.TryParse(keyText, out key))
+                    CIdData data = new CIdData();
+                    data.intRegIndex = i;
+                    data.strTitle = CommonFunc.strGetINI(section, "Title" + i.ToString("000"), tmpFile);
+                    data.strIdName = CommonFunc.strGetINI(section, "Id" + i.ToString("000"), tmpFile);
+                    data.strRegDate = CommonFunc.strGetINI(section, "Reg" + i.ToString("000"), tmpFile);
+                    data.strComment = CommonFunc.strGetINI(section, "Comment" + i.ToString("000"), tmpFile);
+                    data.strComment = ReturnDollerToCr(data.strComment);
+
+                    switch (shCrypt)
+                    {
+                        case 0:
+                            string codedPass = CommonFunc.strGetINI(section, "Pass" + i.ToString("000"), tmpFile);
+                            if (codedPass != "")
                             {
-                                data.strPassWord = DecryptCode(data.strCodedPass, div, key);
+                                codedPass = codedPass.Substring(1, codedPass.Length - 2);
+                                data.strCodedPass = codedPass.Substring(0, codedPass.Length - 3);
+                                string divText = codedPass.Substring(codedPass.Length - 3, 2);
+                                string keyText = codedPass.Substring(codedPass.Length - 1, 1);
+                                int div;
+                                int key;
+                                if (int.TryParse(divText, out div) && int.TryParse(keyText, out key))
+                                {
+                                    data.strPassWord = DecryptCode(data.strCodedPass, div, key);
+                                }
                             }
-                        }
-                        break;
-                    case 1:
-                        data.strPassWord = CommonFunc.strGetINI(section, "Pass" + i.ToString("000"), tmpFile);
-                        break;
+                            break;
+                        case 1:
+                            data.strPassWord = CommonFunc.strGetINI(section, "Pass" + i.ToString("000"), tmpFile);
+                            break;
+                    }
+                    stIdData.Add(data);
                 }
-                stIdData.Add(data);
             }
-            File.Delete(tmpFile);
+            finally
+            {
+                // 平文の一時ファイルは途中で失敗しても必ず消します
+                File.Delete(tmpFile);
+            }
         }
 
         public void WriteIdAdmins()
         {
             string tmpFile = CryptIdAdminFile();
-            string section = "IdAdmin";
-
-            CommonFunc.WriteINI(section, "RegCount", IdDataCount.ToString(), tmpFile);
-            for (int i = 0; i < IdDataCount; i++)
+            try
             {
-                CommonFunc.WriteINI(section, "Title" + i.ToString("000"), stIdData[i].strTitle, tmpFile);
-                CommonFunc.WriteINI(section, "Id" + i.ToString("000"), stIdData[i].strIdName, tmpFile);
-                CommonFunc.WriteINI(section, "Reg" + i.ToString("000"), stIdData[i].strRegDate, tmpFile);
-                CommonFunc.WriteINI(section, "Comment" + i.ToString("000"), ConvCrToDoller(stIdData[i].strComment), tmpFile);
-                CommonFunc.WriteINI(section, "Pass" + i.ToString("000"), stIdData[i].strPassWord, tmpFile);
+                string section = "IdAdmin";
+
+                CommonFunc.WriteINI(section, "RegCount", IdDataCount.ToString(), tmpFile);
+                for (int i = 0; i < IdDataCount; i++)
+                {
+                    CommonFunc.WriteINI(section, "Title" + i.ToString("000"), stIdData[i].strTitle, tmpFile);
+                    CommonFunc.WriteINI(section, "Id" + i.ToString("000"), stIdData[i].strIdName, tmpFile);
+                    CommonFunc.WriteINI(section, "Reg" + i.ToString("000"), stIdData[i].strRegDate, tmpFile);
+                    CommonFunc.WriteINI(section, "Comment" + i.ToString("000"), ConvCrToDoller(stIdData[i].strComment), tmpFile);
+                    CommonFunc.WriteINI(section, "Pass" + i.ToString("000"), stIdData[i].strPassWord, tmpFile);
+                }
+
+                string plainText = "";
+                StreamReader sr = new StreamReader(tmpFile, Encoding.Default);
+                plainText = sr.ReadToEnd();
+                sr.Close();
+
+                string cfgFile = RegIdAdminFile();
+                string encText = EncryptData(plainText);
+                StreamWriter sw = new StreamWriter(cfgFile, false, Encoding.Default);
+                sw.Write(encText);
+                sw.Close();
             }
-
-            string plainText = "";
-            StreamReader sr = new StreamReader(tmpFile, Encoding.Default);
-            plainText = sr.ReadToEnd();
-            sr.Close();
-
-            string cfgFile = RegIdAdminFile();
-            string encText = EncryptData(plainText);
-            StreamWriter sw = new StreamWriter(cfgFile, false, Encoding.Default);
-            sw.Write(encText);
-            sw.Close();
-            File.Delete(tmpFile);
+            finally
+            {
+                // 平文の一時ファイルは途中で失敗しても必ず消します
+                File.Delete(tmpFile);
+            }
 
             shCrypt = 1;
             WriteAdminParam();
@@ -309,6 +323,8 @@ namespace IdAdmin
             des.IV = GenerateKey(cCryptIV, des.IV.Length, "iv");
             ICryptoTransform transform = des.CreateEncryptor();
             byte[] encBytes = transform.TransformFinalBlock(rawBytes, 0, rawBytes.Length);
+            transform.Dispose();
+            des.Dispose();
             return Convert.ToBase64String(encBytes);
         }
 
@@ -320,6 +336,8 @@ namespace IdAdmin
             ICryptoTransform transform = des.CreateDecryptor();
             byte[] encBytes = Convert.FromBase64String(strEncData);
             byte[] rawBytes = transform.TransformFinalBlock(encBytes, 0, encBytes.Length);
+            transform.Dispose();
+            des.Dispose();
             return Encoding.Unicode.GetString(rawBytes);
         }
 
@@ -394,8 +412,8 @@ namespace IdAdmin
 
         private string CryptIdAdminFile()
         {
-            string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            return appData + "\\" + "cryp.ida";
+            // 平文を置く一時ファイルは決まった名前にせず、本人だけが読める新しい一時ファイルにします
+            return Path.GetTempFileName();
         }
 
         protected virtual void Dispose(bool disposing)

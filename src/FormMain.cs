@@ -1080,8 +1080,8 @@ namespace IdAdmin
                 MessageBox.Show
                     ("起動パスワードが違います.",
                     this.Text,
-                    MessageBoxButtons.YesNo,
-                    MessageBoxIcon.Question
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Exclamation
                     );
                 return;
             }
@@ -1178,12 +1178,13 @@ namespace IdAdmin
             }
             else if (strObj == "pass") 
             { 
-                strCopyStr = CurrentPassWord();
+                // 全て表示のときは、発行や入力で変わった分も含めて表示中のパスワードをコピーします
+                strCopyStr = (m_DispMode == 2) ? txtPass.Text : CurrentPassWord();
                 strTitle = "パスワード";
             }
 
             // Nothing is copied and the copy images stay unchanged when the chosen text is empty,
-            // including when no title is selected for the password.
+            // including when a masked password has no title selected.
             if (strCopyStr == "")
             {
                 return;

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -43,6 +45,28 @@ namespace IdAdmin.Tests
                 Assert.Equal("Mail", pAdmin.stIdData[1].strTitle);
                 Assert.Equal("", pAdmin.stIdData[1].strPassWord);
             }
+        }
+
+        [Fact]
+        public void NoPlainTextIsLeftWhenSavingFails()
+        {
+            string[] before = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp");
+            Directory.CreateDirectory(CfgFile);
+            try
+            {
+                using (CAdmin pAdmin = new CAdmin())
+                {
+                    pAdmin.AddIdData(NewData("Mail", "p@ss=1", ""));
+                    Assert.ThrowsAny<Exception>(() => pAdmin.WriteIdAdmins());
+                }
+            }
+            finally
+            {
+                Directory.Delete(CfgFile);
+            }
+
+            Assert.False(File.Exists(TmpFile));
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Except(before));
         }
 
         [Fact]

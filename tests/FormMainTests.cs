@@ -155,6 +155,10 @@ namespace IdAdmin.Tests
                 Find<ComboBox>(form, "cbTitle").SelectedIndex = 0;
                 Invoke(form, "lbCapPass_Click");
                 Assert.Equal("secret-1", Clipboard.GetText());
+
+                Find<Button>(form, "btnCreatePassword").PerformClick();
+                Invoke(form, "lbCapPass_Click");
+                Assert.Equal(Find<TextBox>(form, "txtPass").Text, Clipboard.GetText());
             }
         }
 
