@@ -825,7 +825,7 @@ namespace IdAdmin
                 {
                     // In partial mode characters at even positions stay visible and odd ones
                     // become '*'; for example "abcdef" shows as "a*c*e*".
-                    if ((i % 2 != 0))
+                    if (i % 2 != 0)
                     {
                         strDispPW = strDispPW + "*";
                     }
@@ -1021,7 +1021,7 @@ namespace IdAdmin
             int intIndex;
 
             intIndex = cbTitle.SelectedIndex;
-            if ((intIndex == -1))
+            if (intIndex == -1)
             {
                 return;
             }
@@ -1101,7 +1101,6 @@ namespace IdAdmin
 
             string strDir = null;
             string strFilePath = null;
-            strFilePath = null;
 
             strDir = System.IO.Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             // The file goes next to the executable and its contents are fully replaced on every
@@ -1208,8 +1207,6 @@ namespace IdAdmin
 
         private void picBootPass_Click(object sender, System.EventArgs e)
         {
-            bool bOn = true;
-
             picBootPass.Image = picPassOn.Image;
             picBootPass.BackColor = System.Drawing.Color.Gold;
 
@@ -1223,7 +1220,7 @@ namespace IdAdmin
 
             // If PermitFlag is true and the user answers No, the previous password is put back and
             // nothing is saved; otherwise WriteAdminParam runs, also when PermitFlag is false.
-            if (pPassForm.PermitFlag == bOn)
+            if (pPassForm.PermitFlag)
             {
                 System.Windows.Forms.DialogResult result = DialogResult.None;
                 result = MessageBox.Show
@@ -1257,11 +1254,7 @@ namespace IdAdmin
             string strApplicationDir;
             string strPath = null;
             FileVersionInfo vis = null;
-            strPath = null;
-            vis = null;
             string strVer = null;
-
-            strDefault = "-.-.-.-";
 
             strApplicationDir = System.IO.Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             strPath = strApplicationDir + "\\IdAdmin.exe";
