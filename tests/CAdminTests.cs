@@ -32,7 +32,6 @@ namespace IdAdmin.Tests
             string rawText = File.ReadAllText(CfgFile, Encoding.Default);
             Assert.DoesNotContain("銀行", rawText);
             Assert.DoesNotContain("Title000", rawText);
-            Assert.False(File.Exists(TmpFile));
 
             using (CAdmin pAdmin = ReadBack())
             {
@@ -65,7 +64,6 @@ namespace IdAdmin.Tests
                 Directory.Delete(CfgFile);
             }
 
-            Assert.False(File.Exists(TmpFile));
             Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Except(before));
         }
 

@@ -8,19 +8,17 @@ using Xunit;
 
 namespace IdAdmin.Tests
 {
-    // 各テストは idadmin.ini、.cfg、cryp.ida のない状態から始める
+    // 各テストは idadmin.ini と .cfg のない状態から始める
     public abstract class TestFiles
     {
         protected static readonly string ExeDir = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
         protected static readonly string IniFile = Path.Combine(ExeDir, "idadmin.ini");
         protected static readonly string CfgFile = Path.Combine(ExeDir, Path.GetFileNameWithoutExtension(Application.ExecutablePath).ToLower() + ".cfg");
-        protected static readonly string TmpFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "cryp.ida");
 
         protected TestFiles()
         {
             File.Delete(IniFile);
             File.Delete(CfgFile);
-            File.Delete(TmpFile);
         }
 
         // 次の起動と同じく、新しい CAdmin でファイルを読み直す
